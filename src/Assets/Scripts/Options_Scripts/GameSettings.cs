@@ -55,8 +55,7 @@ namespace Assets.Scripts.Options_Scripts {
         public static float AnimationSpeedMultiplier
         {
             get {
-                // Always returns 2.5; the stored value is written but never read back here.
-                return 2.5f;
+                return _animationsSpeedMultiplier;
             }
             set {
                 _animationsSpeedMultiplier = value;
@@ -70,7 +69,7 @@ namespace Assets.Scripts.Options_Scripts {
         }
 
         public static float GetRawAnimationSpeedMultiplier(){
-            return 2.5f;
+            return _animationsSpeedMultiplier;
         }
 
         static GameSettings() {
@@ -80,8 +79,7 @@ namespace Assets.Scripts.Options_Scripts {
         }
 
         private static void Initialize() {
-            // SFX volume is reset to full on every start rather than loaded from PlayerPrefs.
-            SfxVolume = 1;
+            SfxVolume = PlayerPrefs.GetFloat(OptionsSfxKey, 1);
             if (MusicManager.IsInstantiated)
                 MusicVolume = MusicManager.Instance.LastHeardVolume;
             else

@@ -117,9 +117,7 @@ namespace Assets.Scripts.Settings
             }
             else if (hintType == UserActionType.FullHint && currentLevelData.HintsUsed < 3)
             {
-                // FullHint returns -1 while fewer than three hints are used, so callers must
-                // handle a negative cost.
-                result = -1;
+                result = HintCost;
             }
             return result;
         }

@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Models
+{
+    public enum TileType
+    {
+        Player,
+        Wall,
+        Box,
+        Exit,
+        HandBreaker
+    }
+}

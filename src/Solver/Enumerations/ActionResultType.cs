@@ -1,0 +1,10 @@
+namespace Solver.Enumerations
+{
+    public enum ActionResultType
+    {
+        NoAction,
+        Grab,
+        Move,
+        WinningMove
+    }
+}
