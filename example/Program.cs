@@ -6,6 +6,7 @@ using Assets.Scripts.GameStateScripts;
 using Assets.Scripts.Models;
 using Assets.Scripts.Solver.Datatypes;
 using Solver.Datatypes;
+using Solver.Enumerations;
 using UnityEngine;
 
 /// <summary>
@@ -40,6 +41,7 @@ public static class Program
 
         for (int i = 1; i < args.Length; i++)
         {
+            ActionResult result = null;
             string move = args[i].ToUpperInvariant();
             if (move == "X")
             {
@@ -48,7 +50,7 @@ public static class Program
             }
             else if (move.Length == 1 && Moves.Contains(move))
             {
-                var result = WorldPresentationManager.Instance.PlayDirection(Direction.All[Moves.IndexOf(move)]);
+                result = WorldPresentationManager.Instance.PlayDirection(Direction.All[Moves.IndexOf(move)]);
                 int frames = 0;
                 for (; WorldPresentationManager.Instance.IsPlaying && frames < MaxFramesPerMove; frames++)
                 {
@@ -80,7 +82,7 @@ public static class Program
             Console.WriteLine("  robot triggers: " + string.Join(", ", triggers.GetRange(triggersSeen, triggers.Count - triggersSeen)));
             triggersSeen = triggers.Count;
 
-            if (GameData.CurrentLevelData.Completed)
+            if (result != null && result.ActionResultType == ActionResultType.WinningMove)
             {
                 Transform exit = GameData.GetTileBehaviour(world.ExitTile).transform;
                 Console.WriteLine("  level completed; key pass hidden: {0}, end particles on: {1}",

@@ -17,23 +17,28 @@ namespace UnityEngine
 
     /// <summary>Editor-only marker; no behaviour here.</summary>
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class HeaderAttribute(string header) : Attribute
+    public sealed class HeaderAttribute : Attribute
     {
-        public string header { get; } = header;
+        public HeaderAttribute(string header)
+        {
+        }
     }
 
     /// <summary>Editor-only marker: the value is not clamped.</summary>
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute(float min, float max) : Attribute
+    public sealed class RangeAttribute : Attribute
     {
-        public float min { get; } = min;
-        public float max { get; } = max;
+        public RangeAttribute(float min, float max)
+        {
+        }
     }
 
     /// <summary>Marker only: the required component is not added.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent(Type requiredComponent) : Attribute
+    public sealed class RequireComponent : Attribute
     {
-        public Type requiredComponent { get; } = requiredComponent;
+        public RequireComponent(Type requiredComponent)
+        {
+        }
     }
 }

@@ -104,6 +104,5 @@ namespace UnityEngine
         /// <summary>An int in [minInclusive, maxExclusive); minInclusive when the range is empty.</summary>
         public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : Source.Next(minInclusive, maxExclusive);
 
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)Source.NextDouble() * (maxInclusive - minInclusive);
     }
 }

@@ -12,24 +12,14 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        /// <summary>A GameObject clones its hierarchy, a Component its GameObject's; then the clone wakes.</summary>
-        public static T Instantiate<T>(T original) where T : Object
+        /// <summary>Clones the hierarchy; then the clone wakes.</summary>
+        public static GameObject Instantiate(GameObject original)
         {
             if (original == null)
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            if (original is GameObject gameObject)
-            {
-                return (T)(Object)Lifecycle.CloneTree(gameObject, new Dictionary<Object, Object>());
-            }
-            if (original is Component component)
-            {
-                Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-                Lifecycle.CloneTree(component.gameObject, map);
-                return (T)map[component];
-            }
-            return (T)original.MemberwiseClone();
+            return Lifecycle.CloneTree(original, new Dictionary<Object, Object>());
         }
 
         /// <summary>A GameObject: OnDestroy on its woken behaviours and its children's, then detached.</summary>
@@ -205,8 +195,6 @@ namespace UnityEngine
 
         public Transform parent { get; private set; }
 
-        public int childCount => children.Count;
-
         public void SetParent(Transform parent, bool worldPositionStays = true)
         {
             Vector3 world = position;
@@ -218,8 +206,6 @@ namespace UnityEngine
                 position = world;
             }
         }
-
-        public Transform GetChild(int index) => children[index];
 
         /// <summary>The first direct child with that name, or null.</summary>
         public Transform Find(string childName) => children.Find(child => child.gameObject.name == childName);
