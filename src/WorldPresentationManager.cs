@@ -80,7 +80,8 @@ public class WorldPresentationManager : SingletonPerSceneMonoBehaviour<WorldPres
                     yield return StartCoroutine(Animate(GameData.GetTileBehaviour(movedTile), TileActionAnimationType.Move));
                 }
                 yield return StartCoroutine(Animate(robot, TileActionAnimationType.ArmReturn));
-                yield return StartCoroutine(LetGo(grabbed, heldNodes));
+                heldNodes.Insert(0, World.GrabbedTile);
+                yield return StartCoroutine(LetGo(heldNodes));
 
                 if (result.ActionResultType == ActionResultType.WinningMove)
                 {
@@ -92,21 +93,17 @@ public class WorldPresentationManager : SingletonPerSceneMonoBehaviour<WorldPres
         else if (heldNodes.Count > 0)
         {
             yield return StartCoroutine(Animate(robot, TileActionAnimationType.ArmReturn));
-            yield return StartCoroutine(LetGo(null, heldNodes));
+            yield return StartCoroutine(LetGo(heldNodes));
         }
 
         IsPlaying = false;
     }
 
-    private IEnumerator LetGo(TileBehaviourBase grabbed, List<Tile> heldNodes)
+    private IEnumerator LetGo(List<Tile> tiles)
     {
-        if (grabbed != null)
+        foreach (Tile tile in tiles)
         {
-            yield return StartCoroutine(Animate(grabbed, TileActionAnimationType.LetGo));
-        }
-        foreach (Tile node in heldNodes)
-        {
-            yield return StartCoroutine(Animate(GameData.GetTileBehaviour(node), TileActionAnimationType.LetGo));
+            yield return StartCoroutine(Animate(GameData.GetTileBehaviour(tile), TileActionAnimationType.LetGo));
         }
     }
 
