@@ -23,6 +23,7 @@ public class MusicManager : SingletonMonoBehaviour<MusicManager>
     {
         base.Awake();
         _musicSource = GetComponent<AudioSource>();
+        _musicSource.volume = PlayerPrefs.GetFloat("MusicVolume", _musicSource.volume);
         // The first touch of the settings loads them, taking the music volume from this source.
         GameSettings.MusicVolumeChanged += OnMusicVolumeChanged;
         OnMusicVolumeChanged();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.Loader;
 using Assets.Scripts.Enumerators;
 using Assets.Scripts.GameState.Persistance;
 using Assets.Scripts.LocalizationSystem;
@@ -65,18 +66,23 @@ public class SettingsTests
     [Fact]
     public void ANewStartLoadsTheSavedSettingsAndTakesTheMusicVolumeFromTheMusicManager()
     {
-        GameplayScene.Build();
-        MusicManager.Instance.GetComponent<AudioSource>().volume = 0.3f;
-        PlayerPrefs.SetFloat("SfxVolume", 0.4f);
-        PlayerPrefs.SetFloat("AnimationSpeed", 2f);
+        GameSettings.SfxVolume = 0.3f;
+        GameSettings.MusicVolume = 0.4f;
+        GameSettings.AnimationSpeedMultiplier = 1.5f;
 
-        // A new start: what the settings' static constructor runs, again.
-        typeof(GameSettings).GetMethod("Initialize", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        // A new start: the game's scripts and the scene loaded afresh, with the engine (and its
+        // PlayerPrefs) shared; the MusicManager wakes and its first touch of the settings loads them.
+        var newStart = new AssemblyLoadContext("NewStart");
+        Assembly game = newStart.LoadFromAssemblyPath(typeof(GameSettings).Assembly.Location);
+        newStart.LoadFromAssemblyPath(typeof(GameplayScene).Assembly.Location).GetType("GameplayScene").GetMethod("Build").Invoke(null, null);
+        Type settings = game.GetType(typeof(GameSettings).FullName);
+        object musicManager = game.GetType("MusicManager").GetProperty("Instance", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null);
 
-        Assert.Equal(0.4f, GameSettings.SfxVolume);
-        Assert.Equal(2f, GameSettings.AnimationSpeedMultiplier);
-        Assert.Equal(0.3f, GameSettings.MusicVolume);
-        Assert.Equal(0.3f, MusicManager.Instance.LastHeardVolume);
+        Assert.Equal(0.3f, settings.GetProperty("SfxVolume").GetValue(null));
+        Assert.Equal(1.5f, settings.GetProperty("AnimationSpeedMultiplier").GetValue(null));
+        Assert.Equal(0.4f, settings.GetProperty("MusicVolume").GetValue(null));
+        Assert.Equal(0.4f, musicManager.GetType().GetProperty("LastHeardVolume").GetValue(musicManager));
+        Assert.Equal(0.4f, PlayerPrefs.GetFloat("MusicVolume"));
         GameSettings.AnimationSpeedMultiplier = 1f;
     }
 
