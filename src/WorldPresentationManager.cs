@@ -71,7 +71,13 @@ public class WorldPresentationManager : SingletonPerSceneMonoBehaviour<WorldPres
             TileBehaviourBase grabbed = GameData.GetTileBehaviour(World.GrabbedTile);
             robot.GrabbedTileBehaviour = grabbed;
             yield return StartCoroutine(Animate(robot, TileActionAnimationType.ArmExtend));
-            yield return StartCoroutine(Animate(grabbed, TileActionAnimationType.Grabbed));
+            // A held node pulled back is held already: it is not grabbed again.
+            if (!heldNodes.Contains(World.GrabbedTile))
+            {
+                yield return StartCoroutine(Animate(grabbed, TileActionAnimationType.Grabbed));
+                heldNodes.Insert(0, World.GrabbedTile);
+            }
+            yield return StartCoroutine(Animate(robot, TileActionAnimationType.Grabbed));
 
             if (result.MoveResult != null)
             {
@@ -80,7 +86,6 @@ public class WorldPresentationManager : SingletonPerSceneMonoBehaviour<WorldPres
                     yield return StartCoroutine(Animate(GameData.GetTileBehaviour(movedTile), TileActionAnimationType.Move));
                 }
                 yield return StartCoroutine(Animate(robot, TileActionAnimationType.ArmReturn));
-                heldNodes.Insert(0, World.GrabbedTile);
                 yield return StartCoroutine(LetGo(heldNodes));
 
                 if (result.ActionResultType == ActionResultType.WinningMove)
@@ -92,6 +97,8 @@ public class WorldPresentationManager : SingletonPerSceneMonoBehaviour<WorldPres
         }
         else if (heldNodes.Count > 0)
         {
+            // The hand comes back to the robot's own cell.
+            robot.GrabbedTileBehaviour = robot;
             yield return StartCoroutine(Animate(robot, TileActionAnimationType.ArmReturn));
             yield return StartCoroutine(LetGo(heldNodes));
         }
@@ -108,14 +115,19 @@ public class WorldPresentationManager : SingletonPerSceneMonoBehaviour<WorldPres
     }
 
     /// <summary>
-    /// Starts the view's animation and waits until the view says it finished.
+    /// Starts the view's animation and waits until the view says it finished and the coroutine
+    /// it returned, if any, has ended.
     /// </summary>
     private IEnumerator Animate(TileBehaviourBase tileBehaviour, TileActionAnimationType animationType)
     {
         bool finished = false;
         Action<TileBehaviourBase> onFinished = behaviour => finished = true;
         tileBehaviour.AnimationFinished += onFinished;
-        tileBehaviour.StartAnimation(animationType);
+        Coroutine animation = tileBehaviour.StartAnimation(animationType);
+        if (animation != null)
+        {
+            yield return animation;
+        }
         while (!finished)
         {
             yield return null;

@@ -53,10 +53,12 @@ public class PlayTests
             "#...B.#",
             "#######");
         var breaker = TestSetup.View<TileBehaviourHandBreaker>(world.GetTile(4, 3));
+        var robot = TestSetup.View<RobotBehaviour>(world.Player);
         Tile box = world.GetTile(4, 1);
         ActionResult result;
         TestSetup.Play(Direction.Right, out result);
         Assert.Equal(ActionResultType.Grab, result.ActionResultType);
+        Assert.Contains("HoldingSomething", robot.RobotAnimator.Triggers);
 
         WorldPresentationManager.Instance.PlayDirection(Direction.Down);
         Assert.True(IsActive(breaker, "DoorUp"));
@@ -70,6 +72,28 @@ public class PlayTests
         {
             Assert.False(IsActive(breaker, door));
         }
+
+        // Grabbed again, then nothing in reach from it: the hand comes back to the robot.
+        TestSetup.Play(Direction.Right, out result);
+        TestSetup.Play(Direction.Up, out result);
+        Assert.Equal(ActionResultType.NoAction, result.ActionResultType);
+        Assert.Equal(new Vector2(1, 3), (Vector2)robot.GetComponentInChildren<RobotHandBehaviour>().transform.position);
+    }
+
+    [Fact]
+    public void AHeldNodePulledBackAtOnceStandsOnItsNewCellWithNoLoopLeftPlaying()
+    {
+        World world = TestSetup.Show(
+            "#######",
+            "#R..H.#",
+            "#######");
+        ActionResult result;
+        TestSetup.Play(Direction.Right, out result);
+        TestSetup.Play(Direction.Left, out result);
+
+        Assert.Equal(ActionResultType.Move, result.ActionResultType);
+        Assert.Equal(new Vector2(2, 1), Position(world.GetTile(2, 1)));
+        Assert.DoesNotContain(AudioManager.Instance.GetComponentsInChildren<AudioSource>(), source => source.loop);
     }
 
     [Fact]

@@ -1,8 +1,6 @@
 using System.Linq;
 using Assets.Scripts.Enumerators;
-using Assets.Scripts.GameStateScripts;
 using Assets.Scripts.Models;
-using Solver.Datatypes;
 using UnityEngine;
 using Xunit;
 
@@ -37,25 +35,23 @@ public class ViewTests
             "#####");
         var breaker = TestSetup.View<TileBehaviourHandBreaker>(world.GetTile(3, 1));
         Animator animator = breaker.GetComponent<Animator>();
-        ActionResult result;
 
         // Let go before the delay.
-        TestSetup.Play(Direction.Right, out result);
+        breaker.StartAnimation(TileActionAnimationType.Grabbed);
         breaker.StartAnimation(TileActionAnimationType.LetGo);
         RunFor(0.3f);
         Assert.False(animator.GetBool("activated"));
         Assert.Equal(0, IdleLoops());
 
         // Reset before the delay.
-        WorldPresentationManager.Instance.Restart();
-        TestSetup.Play(Direction.Right, out result);
+        breaker.StartAnimation(TileActionAnimationType.Grabbed);
         WorldPresentationManager.Instance.Restart();
         RunFor(0.3f);
         Assert.False(animator.GetBool("activated"));
         Assert.Equal(0, IdleLoops());
 
         // Held past the delay, then let go.
-        TestSetup.Play(Direction.Right, out result);
+        breaker.StartAnimation(TileActionAnimationType.Grabbed);
         Assert.False(animator.GetBool("activated"));
         RunFor(0.3f);
         Assert.True(animator.GetBool("activated"));
