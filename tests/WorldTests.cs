@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Assets.Scripts.GameStateScripts;
 using Assets.Scripts.Models;
@@ -166,6 +168,33 @@ public class WorldTests
         Move boxPulled = Assert.Single(moves, move => move.MoveSnapshot.DynamicTilesSnapshots.Any(tile => tile.MovedTile == box && tile.X == 2));
         Assert.Equal(new[] { L, L, L, L }, boxPulled.ActionSequence);
         Assert.Equal(moves.Length, moves.Select(move => move.MoveSnapshot).Distinct(new SnapshotComparer()).Count());
+    }
+
+    [Fact]
+    public void MovesFinderStopsAtItsDefenseLimitWhenGrabsGoDeep()
+    {
+        World world = TestSetup.Level(
+            "#########",
+            "#R.H.H.H#",
+            "#.......#",
+            "#H.H.H.H#",
+            "#.......#",
+            "#H.H.H.H#",
+            "#.......#",
+            "#H.H.H.H#",
+            "#########");
+        var log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Assert.NotEmpty(new MovesFinder(world).FindPossibleMoves(world.GetSnapshot()));
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("MoveFinder gots defense limit.", log.ToString());
     }
 
     private class SnapshotComparer : IEqualityComparer<WorldSnapshot>

@@ -90,6 +90,7 @@ namespace Solver.Components
                         actionCodeSeries[currentStep]++;
                         break;
                 }
+                defenseLimit++;
                 if (defenseLimit > defenseMax)
                 {
                     Debug.Log("MoveFinder gots defense limit.");
