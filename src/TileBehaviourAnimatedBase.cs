@@ -21,6 +21,7 @@ public class TileBehaviourAnimatedBase : TileBehaviourBase
     protected Animator Animator;
     protected Action IdleLoopStopAction;
     protected bool Grabbed;
+    private int _grabCount;
 
     protected override void Awake()
     {
@@ -31,10 +32,11 @@ public class TileBehaviourAnimatedBase : TileBehaviourBase
     protected override Coroutine OnGrab()
     {
         Grabbed = true;
+        _grabCount++;
         PlaySound(GrabAudioClip);
         // Activation waits ActivationDelay seconds; releasing before then cancels it through the
-        // Grabbed check.
-        return StartCoroutine(ActivatationDelayed());
+        // Grabbed check, and a later grab through the grab count.
+        return StartCoroutine(ActivatationDelayed(_grabCount));
     }
 
     protected override Coroutine OnLetGo()
@@ -55,12 +57,12 @@ public class TileBehaviourAnimatedBase : TileBehaviourBase
         return base.OnLetGo();
     }
 
-    private IEnumerator ActivatationDelayed()
+    private IEnumerator ActivatationDelayed(int grab)
     {
         yield return new WaitForSeconds(ActivationDelay);
 
-        // Guards against a let-go or reset that happened during the delay.
-        if (Grabbed)
+        // Guards against a let-go or reset, and a grab after it, that happened during the delay.
+        if (Grabbed && grab == _grabCount)
         {
             Activate();
         }

@@ -50,7 +50,9 @@ public class ViewTests
         Assert.False(animator.GetBool("activated"));
         Assert.Equal(0, IdleLoops());
 
-        // Held past the delay, then let go.
+        // Let go and grabbed again before the delay, held past it, then let go: one activation.
+        breaker.StartAnimation(TileActionAnimationType.Grabbed);
+        breaker.StartAnimation(TileActionAnimationType.LetGo);
         breaker.StartAnimation(TileActionAnimationType.Grabbed);
         Assert.False(animator.GetBool("activated"));
         RunFor(0.3f);
