@@ -277,7 +277,7 @@ public class RobotBehaviour : TileBehaviourBase
     public void EnableHandGameObject()
     {
         HandAnimator.gameObject.SetActive(true);
-        _armLineRenderer.MyLineRenderer.enabled = false;
+        _armLineRenderer.MyLineRenderer.enabled = true;
     }
 
     protected override void OnMoveFinished() {

@@ -278,7 +278,7 @@ public class TileBehaviourBase : MonoBehaviour
 
     protected virtual Coroutine OnMove()
     {
-        AnimationsManager.Instance.SwitchRobotAnimationState(RobotAnimState.Pulling);
+        AnimationsManager.Instance.SwitchRobotAnimationState(RobotPullingAnimationState);
 
         return StartCoroutine(MovementAnimationCoroutine((Vector2)CurrentPosition, (Vector2)TargetPosition, this.transform, AnimationsManager.Instance.TilesMoveAnimationSpeed, MovingLoopAudioClip));
     }
@@ -434,7 +434,7 @@ public class TileBehaviourBase : MonoBehaviour
                 stopFunc = LoopSound(MovingLoopAudioClip);
                 break;
             case TileActionAnimationType.LetGo:
-                PlaySound(GrabAudioClip);
+                PlaySound(LetGoClip);
                 break;
         }
 
