@@ -280,7 +280,7 @@ public class TileBehaviourBase : MonoBehaviour
     {
         AnimationsManager.Instance.SwitchRobotAnimationState(RobotPullingAnimationState);
 
-        return StartCoroutine(MovementAnimationCoroutine((Vector2)CurrentPosition, (Vector2)TargetPosition, this.transform, AnimationsManager.Instance.TilesMoveAnimationSpeed, MovingLoopAudioClip));
+        return StartCoroutine(MovementAnimationCoroutine(CurrentPosition, TargetPosition, this.transform, AnimationsManager.Instance.TilesMoveAnimationSpeed, MovingLoopAudioClip));
     }
 
     protected virtual void OnMoveFinished()
@@ -372,7 +372,7 @@ public class TileBehaviourBase : MonoBehaviour
             // position.
             newPosition = Vector2.Lerp(currentPosition, targetPosition, animationProgress);
             animationProgress += animationStep * Time.deltaTime ;
-            targetTransform.position = (Vector3)newPosition;
+            targetTransform.position = newPosition;
             yield return null;
         }
 

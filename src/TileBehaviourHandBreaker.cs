@@ -84,7 +84,7 @@ public class TileBehaviourHandBreaker : TileBehaviourHandNode
 
     protected override Coroutine OnMove()
     {
-        return StartCoroutine(MovementAnimationCoroutine((Vector2)CurrentPosition, (Vector2)TargetPosition, this.transform, AnimationsManager.Instance.TilesMoveAnimationSpeed, MovingLoopAudioClip));
+        return StartCoroutine(MovementAnimationCoroutine(CurrentPosition, TargetPosition, this.transform, AnimationsManager.Instance.TilesMoveAnimationSpeed, MovingLoopAudioClip));
     }
 
     protected override void ArmReturned()
