@@ -22,12 +22,12 @@ namespace Assets.Scripts.Settings
             {
                 if (_tilesetTypeNames == null)
                 {
-                    Array array = Enum.GetValues(typeof(TilesetType));
-                    _tilesetTypeNames = new string[array.Length];
+                    Array tilesetTypeValues = Enum.GetValues(typeof(TilesetType));
+                    _tilesetTypeNames = new string[tilesetTypeValues.Length];
 
                     for (int i = 0; i < _tilesetTypeNames.Length; i++)
                     {
-                        _tilesetTypeNames[i] = array.GetValue(i).ToString();
+                        _tilesetTypeNames[i] = tilesetTypeValues.GetValue(i).ToString();
                     }
                 }
                 return _tilesetTypeNames;
