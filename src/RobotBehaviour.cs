@@ -316,7 +316,7 @@ public class RobotBehaviour : TileBehaviourBase
         // Raised sorting order draws the robot above the exit during the jump-in.
         SetRobotEndGameLayer();
         _maskContainer.transform.localPosition = new Vector3(0, 0, 0);
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayActionSound(ActionSoundType.RobotJumpIn);
+        AudioManager.Instance.PlayActionSound(ActionSoundType.RobotJumpIn);
 
         // Wait for animator to calculate animation time
         yield return new WaitForEndOfFrame();
@@ -337,7 +337,7 @@ public class RobotBehaviour : TileBehaviourBase
 
         yield return new WaitForSeconds(delayTime);
 
-        SingletonMonoBehaviour<AudioManager>.Instance.PlayActionSound(ActionSoundType.EndGameParticles);
+        AudioManager.Instance.PlayActionSound(ActionSoundType.EndGameParticles);
         EndgameParticles.gameObject.SetActive(true);
 
         yield return new WaitForSeconds(1.5f);

@@ -58,7 +58,7 @@ public class RobotHandBehaviour : MonoBehaviour {
         // World position is kept so parenting to the grabbed tile does not make the hand jump.
         transform.SetParent(grabbedTileBehaviour.GrabTransform, true);
 
-        return StartCoroutine(MovementAnimationCoroutine(transform.position, handTargetPosition, transform, SingletonPerSceneMonoBehaviour<AnimationsManager>.Instance.RobotHandMoveAnimationSpeed, animationType, animationFinishedCallabck, grabbedTileBehaviour));
+        return StartCoroutine(MovementAnimationCoroutine(transform.position, handTargetPosition, transform, AnimationsManager.Instance.RobotHandMoveAnimationSpeed, animationType, animationFinishedCallabck, grabbedTileBehaviour));
     }
     
     public void ShowHand() {
@@ -147,7 +147,7 @@ public class RobotHandBehaviour : MonoBehaviour {
         if (clip == null)
             return () => { };
 
-        return SingletonMonoBehaviour<AudioManager>.Instance.LoopSound(clip);
+        return AudioManager.Instance.LoopSound(clip);
     }
 
     protected Action LoopSound(AudioClip[] clips) {
